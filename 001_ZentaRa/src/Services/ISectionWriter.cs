@@ -1,0 +1,12 @@
+using ZentaRa.Model;
+
+namespace ZentaRa.Services
+{
+    /// <summary>
+    /// Saves a section's content.
+    /// </summary>
+    public interface ISectionWriter
+    {
+        void WriteSection(PublisherSection section);
+    }
+}
