@@ -21,7 +21,7 @@ namespace ZentaRa.Services
             {
                 return false;
             }
-            Process.Start(fullPath);
+            Process.Start(new ProcessStartInfo(fullPath) { UseShellExecute = true });
             return true;
         }
     }

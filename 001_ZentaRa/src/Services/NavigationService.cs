@@ -23,7 +23,7 @@ namespace ZentaRa.Services
                 throw new ArgumentException("NavigateTo can only navigate to an absolute URI");
             }
 
-            Process.Start(destination.ToString());
+            Process.Start(new ProcessStartInfo(destination.ToString()) { UseShellExecute = true });
         }
     }
 }

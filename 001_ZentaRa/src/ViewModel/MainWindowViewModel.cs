@@ -121,6 +121,15 @@ namespace ZentaRa.ViewModel
           StartPage.ErrorMessage = null;
           HasActiveProject = true;
         });
+
+      // Closing the current project (to open another) asks the same question as Exit.
+      BroadcastMessenger.Register<CanCloseProjectMessage>(msg =>
+        {
+          if (!CheckForUnsavedChanges())
+          {
+            msg.CanClose = false;
+          }
+        });
     }
 
     protected override void OnSetMessenger()
@@ -160,7 +169,7 @@ namespace ZentaRa.ViewModel
 
       if (DialogService.ShowDialog(viewModel))
       {
-        ProjectService.CreateProject(viewModel.Title, viewModel.ProjectFolder, viewModel.ProjectFile, viewModel.IncludeLicense ? ProjectLicense.BSD : ProjectLicense.None);
+        ProjectService.CreateProject(viewModel.Title, viewModel.ProjectFolder, viewModel.ProjectFile, viewModel.IncludeLicense ? ProjectLicense.OGL : ProjectLicense.None);
       }
     }
 

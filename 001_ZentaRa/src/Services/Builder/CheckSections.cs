@@ -193,7 +193,7 @@ namespace ZentaRa.Services.Builder
                             MessageLevel = MessageLevel.Error,
                             Section = section,
                             LineNumber = link.GetLineNumber(),
-                            Position = link.GetLineNumber(),
+                            Position = ((IXmlLineInfo)link).LinePosition,
                         });
                     }
                     else
@@ -209,7 +209,7 @@ namespace ZentaRa.Services.Builder
                                 MessageLevel = MessageLevel.Warning,
                                 Section = section,
                                 LineNumber = link.GetLineNumber(),
-                                Position = link.GetLineNumber(),
+                                Position = ((IXmlLineInfo)link).LinePosition,
                             });
                         }
                         else
@@ -223,7 +223,7 @@ namespace ZentaRa.Services.Builder
                                     MessageLevel = MessageLevel.Error,
                                     Section = section,
                                     LineNumber = link.GetLineNumber(),
-                                    Position = link.GetLineNumber(),
+                                    Position = ((IXmlLineInfo)link).LinePosition,
                                 });
                             }
                             else
@@ -238,7 +238,7 @@ namespace ZentaRa.Services.Builder
                                         MessageLevel = MessageLevel.Error,
                                         Section = section,
                                         LineNumber = link.GetLineNumber(),
-                                        Position = link.GetLineNumber(),
+                                        Position = ((IXmlLineInfo)link).LinePosition,
                                     });
                                 }
                             }
@@ -253,7 +253,7 @@ namespace ZentaRa.Services.Builder
                         MessageLevel = MessageLevel.Error,
                         Section = section,
                         LineNumber = link.GetLineNumber(),
-                        Position = link.GetLineNumber(),
+                        Position = ((IXmlLineInfo)link).LinePosition,
                     });
                 }
             }

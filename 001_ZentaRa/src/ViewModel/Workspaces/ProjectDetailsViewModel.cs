@@ -32,7 +32,7 @@ namespace ZentaRa.ViewModel.Workspaces
 
         public const string PublisherProperty = "Publisher";
         public const string CopyrightProperty = "Copyright";
-        public const string FamilyProperty = "Property";
+        public const string FamilyProperty = "Family";
         public const string ProjectUrlProperty = "ProjectUrl";
         public const string VersionProperty = "Version";
         public const string TotalWordCountProperty = "TotalWordCount";

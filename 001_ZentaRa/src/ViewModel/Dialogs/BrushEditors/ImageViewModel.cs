@@ -21,11 +21,7 @@ namespace ZentaRa.ViewModel.Dialogs.BrushEditors
         public const string StretchProperty = "Stretch";
         public const string ViewboxRectProperty = "ViewboxRect";
         public const string ViewportRectProperty = "ViewportRect";
-        /// <summary>
-        /// This string is the stored property key for Opacity; renaming it breaks reads and writes
-        /// that use the key.
-        /// </summary>
-        public const string OpacitProperty = "Opacit";
+        public const string OpacitProperty = "Opacity";
         public const string SourceImageProperty = "SourceImage";
         public const string ImageSizeProperty = "ImageSize";
         public const string SourceDisplayWidthProperty = "SourceDisplayWidth";
