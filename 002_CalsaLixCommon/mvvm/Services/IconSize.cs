@@ -1,0 +1,8 @@
+namespace CalsaLix.Common.MVVM.Services
+{
+    public enum IconSize
+    {
+        Small,
+        Large
+    }
+}
