@@ -8,7 +8,7 @@ namespace ZentaRa.Model
     /// <summary>
     /// Implementation of the section for use in the Publisher.
     /// </summary>
-    public class PublisherSection : Section
+    public class PublisherSection : CalsaLix.Common.Model.Section
     {
         #region Properties
 

@@ -72,7 +72,7 @@ namespace ZentaRa.ViewModel.Workspaces
 
             ParagraphStyles = CollectionViewSource.GetDefaultView(
                                 new ObservableCollectionForNullObjectPattern<SniperStyle>(_project.StylesList, NullStyle.Instance));
-            ParagraphStyles.Filter = style => ((style == null) || (style as SniperStyle).Target == StyleTarget.Paragraph || (style as SniperStyle).Target == StyleTarget.ShortParagraph);
+            ParagraphStyles.Filter = style => ((style == null) || (style as SniperStyle).Target == StyleTarget.Paragraph || (style as SniperStyle).Target == StyleTarget.Heading);
             ParagraphStyles.SortDescriptions.Add(new SortDescription("Name", ListSortDirection.Ascending));
 
             TextStyles = CollectionViewSource.GetDefaultView(

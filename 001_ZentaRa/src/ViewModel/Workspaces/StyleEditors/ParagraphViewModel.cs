@@ -91,7 +91,7 @@ namespace ZentaRa.ViewModel.Workspaces.StyleEditors
             : base(style)
         {
             // Short-paragraph styles get the short example preview.
-            ShowShortExample = (style.Target == StyleTarget.ShortParagraph);
+            ShowShortExample = (style.Target == StyleTarget.Heading);
 
             // Bold and italic count only on exact Bold or Italic, so a weight such as SemiBold
             // shows as unchecked.
