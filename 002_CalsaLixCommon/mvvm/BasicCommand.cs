@@ -84,7 +84,7 @@ namespace CalsaLix.Common.MVVM
             _execute(ToParameter(parameter));
         }
 
-        private static T ToParameter(object parameter)
+        protected static T ToParameter(object parameter)
         {
             return parameter is T ? (T)parameter : default(T);
         }

@@ -5,6 +5,7 @@ using System.Xml;
 using System.Xml.Linq;
 using System.Xml.Schema;
 using CalsaLix.Common.Model;
+using CalsaLix.Common.Xml;
 
 namespace CalsaLix.Schemas
 {
@@ -70,46 +71,38 @@ namespace CalsaLix.Schemas
         {
             return new XDocument(
                 new XElement(nsPackage + "Package",
-                    Attr("Name", package.Name),
-                    Attr("Id", package.ProjectGuid.ToString()),
-                    Attr("Publisher", package.Publisher),
-                    Attr("Copyright", package.Copyright),
-                    Attr("ProjectVersion", package.Version),
-                    Attr("Family", package.Family),
-                    Attr("ProjectUrl", package.ProductUrl != null ? package.ProductUrl.ToString() : null),
-                    Attr("TitleSectionRef", package.TitleSectionId != null ? "s" + package.TitleSectionId : null),
-                    Attr("BookspineImageRef", package.BookspineImageId != null ? "i" + package.BookspineImageId : null),
-                    Attr("StylesFile", package.StylesFile),
+                    package.Name.MaybeToAttr("Name"),
+                    new XAttribute("Id", package.ProjectGuid),
+                    package.Publisher.MaybeToAttr("Publisher"),
+                    package.Copyright.MaybeToAttr("Copyright"),
+                    package.Version.MaybeToAttr("ProjectVersion"),
+                    package.Family.MaybeToAttr("Family"),
+                    package.ProductUrl.MaybeToAttr("ProjectUrl"),
+                    (package.TitleSectionId != null ? "s" + package.TitleSectionId : null).MaybeToAttr("TitleSectionRef"),
+                    (package.BookspineImageId != null ? "i" + package.BookspineImageId : null).MaybeToAttr("BookspineImageRef"),
+                    package.StylesFile.MaybeToAttr("StylesFile"),
                     new XElement(nsPackage + "Chapters",
                         from chapter in package.Chapters
                         select new XElement(nsPackage + "Chapter",
-                            Attr("Id", "c" + chapter.Id),
-                            Attr("Name", chapter.Title),
+                            new XAttribute("Id", "c" + chapter.Id),
+                            chapter.Title.MaybeToAttr("Name"),
                             from section in chapter.Sections
                             select new XElement(nsPackage + "Section",
-                                Attr("Id", "s" + section.Id),
-                                Attr("Name", section.Title),
-                                Attr("Source", PathInPackage("Sections", section.Source))))),
+                                new XAttribute("Id", "s" + section.Id),
+                                section.Title.MaybeToAttr("Name"),
+                                PathInPackage("Sections", section.Source).MaybeToAttr("Source")))),
                     new XElement(nsPackage + "Images",
                         from image in package.Images
                         select new XElement(nsPackage + "Image",
-                            Attr("Id", "i" + image.Id),
-                            Attr("Name", image.Name),
-                            Attr("Source", PathInPackage("Images", image.Source)))),
+                            new XAttribute("Id", "i" + image.Id),
+                            image.Name.MaybeToAttr("Name"),
+                            PathInPackage("Images", image.Source).MaybeToAttr("Source"))),
                     new XElement(nsPackage + "Files",
                         from file in package.Files
                         select new XElement(nsPackage + "File",
-                            Attr("Id", "f" + file.Id),
-                            Attr("Name", file.Name),
-                            Attr("Source", PathInPackage("Files", file.Source))))));
-        }
-
-        /// <summary>
-        /// Null for a null value, so that XElement leaves the attribute out.
-        /// </summary>
-        private static XAttribute Attr(string name, string value)
-        {
-            return value != null ? new XAttribute(name, value) : null;
+                            new XAttribute("Id", "f" + file.Id),
+                            file.Name.MaybeToAttr("Name"),
+                            PathInPackage("Files", file.Source).MaybeToAttr("Source")))));
         }
 
         private static string PathInPackage(string folder, string source)
