@@ -17,9 +17,10 @@ namespace ZentaRa.ViewModel.Dialogs.BrushEditors
 
         protected override void OnActivate()
         {
-            // A brush that is already set is kept; black is only the starting value when there is
-            // none.
+            // A brush that is already set keeps its colour; black is only the starting value when
+            // there is none. The view edits the colour of a copy, as a brush from a style is frozen.
             if (Brush == null) Brush = new SolidColorBrush(Colors.Black);
+            else Brush = Brush.Clone();
         }
     }
 }
