@@ -20,8 +20,8 @@ namespace CalsaLix.Common.MVVM.DocumentExtensions
 
         public override object ProvideValue(IServiceProvider serviceProvider)
         {
-            var imageManager = Composition.Container.GetExportedValue<IImageManager>();
-            return imageManager.GetImageSource(ImageId);
+            var image = Composition.Container.GetExportedValue<IImageManager>().GetImage(ImageId);
+            return image != null ? image.Image : null;
         }
     }
 }

@@ -1,4 +1,3 @@
-using System.Windows.Media;
 using CalsaLix.Common.Model;
 
 namespace CalsaLix.Common.MVVM.Services
@@ -14,8 +13,6 @@ namespace CalsaLix.Common.MVVM.Services
         DocImage GetImage(int id);
 
         DocImage TryGetImage(int? id);
-
-        ImageSource GetImageSource(int id);
 
         /// <summary>
         /// Adds the file to the package's images; the id of the image, or null.
