@@ -4,41 +4,19 @@ using System.Windows.Input;
 namespace CalsaLix.Common.MVVM
 {
     /// <summary>
-    /// A command running a delegate; WPF re-queries CanExecute through the CommandManager.
+    /// A command running a delegate without a parameter; WPF re-queries CanExecute through the
+    /// CommandManager.
     /// </summary>
-    public class BasicCommand : ICommand
+    public class BasicCommand : BasicCommand<object>
     {
-        private readonly Action _execute;
-        private readonly Func<bool> _canExecute;
-
         public BasicCommand(string name, Action execute)
             : this(name, execute, null)
         {
         }
 
         public BasicCommand(string name, Action execute, Func<bool> canExecute)
+            : base(name, parameter => execute(), canExecute == null ? null : parameter => canExecute())
         {
-            Name = name;
-            _execute = execute;
-            _canExecute = canExecute;
-        }
-
-        public string Name { get; private set; }
-
-        public event EventHandler CanExecuteChanged
-        {
-            add { CommandManager.RequerySuggested += value; }
-            remove { CommandManager.RequerySuggested -= value; }
-        }
-
-        public bool CanExecute(object parameter)
-        {
-            return _canExecute == null || _canExecute();
-        }
-
-        public void Execute(object parameter)
-        {
-            _execute();
         }
 
         /// <summary>
