@@ -30,5 +30,35 @@ namespace ZentaRa.Tests
             Assert.Equal(6, package.AllSections.NextId());
             Assert.Equal(3, package.Chapters.NextId());
         }
+
+        [Fact]
+        public void Package_IsDirtyOnEveryChangeThatSaveWrites()
+        {
+            var cover = new PublisherSection(1, "Cover", "cover.xaml");
+            var package = new Package();
+            package.Chapters.Add(new PublisherChapter(1, "Title", cover));
+            package.Images.Add(new PublisherImage(1, "Spine", "spine.png"));
+            var changes = new System.Action[]
+            {
+                () => package.Version = "2",
+                () => package.Chapters.Add(new PublisherChapter(2, "Two")),
+                () => package.Chapters[0].AddSection(new PublisherSection(2, "New", "new.xaml")),
+                () => package.Chapters[1].Title = "Renamed",
+                () => cover.Title = "Renamed",
+                () => package.Images.RemoveAt(0),
+            };
+            foreach (var change in changes)
+            {
+                package.IsDirty = false;
+                change();
+                Assert.True(package.IsDirty);
+            }
+
+            // A section's own state is not the package's: its text is saved through its own flag.
+            package.IsDirty = false;
+            cover.IsDirty = true;
+            cover.FullPath = "cover.xaml";
+            Assert.False(package.IsDirty);
+        }
     }
 }

@@ -114,11 +114,17 @@ namespace ZentaRa.Services
             _project.StylesList.Add(style);
             _project.Styles.Add(style.Key, style);
             _workingResources.Add(style.Key, CloneStyle(style));
+            // Save writes Styles.xaml; the styles dictionary raises no change of its own.
+            _project.IsDirty = true;
             return style;
         }
 
         public void CreateProject(string title, string projectFolder, string projectFile, ProjectLicense license)
         {
+            // Try to close old project, as OpenProject does; Cancel keeps it and creates nothing.
+            if (_project != null && !CloseProject())
+                return;
+
             projectFile = Path.ChangeExtension(projectFile, ".shproj");
             var projectFileName = Path.Combine(projectFolder, projectFile);
             var output = Path.ChangeExtension(Path.GetFileName(projectFile), ".shp");
@@ -155,6 +161,8 @@ namespace ZentaRa.Services
             CreateStartingStyles(project);
             // Write project file.
             ProjectWriter.WriteProjectFile(project);
+            // Everything is on disk now, so the new project starts saved.
+            project.IsDirty = false;
             // Note that a new project has been created
             BroadcastMessenger.Send(new ProjectChangedMessage(project));
         }
@@ -332,6 +340,7 @@ namespace ZentaRa.Services
         {
             if (e.PropertyName == "IsDefault")
             {
+                _project.IsDirty = true;
                 var style = sender as SniperStyle;
                 if (style.IsDefault)
                 {
@@ -416,6 +425,7 @@ namespace ZentaRa.Services
                 setter = new Setter(property, value);
                 style.Setters.Add(setter);
             }
+            _project.IsDirty = true;
 
             // edits to base style so we need to push out a copy style to working resource.
             var workingCopy = CloneStyle(style);

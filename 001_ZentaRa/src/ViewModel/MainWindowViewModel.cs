@@ -245,6 +245,8 @@ namespace ZentaRa.ViewModel
       set { SetValue(HasActiveProjectProperty, value); }
     }
 
+    bool _exitConfirmed;
+
     /// <summary>
     /// Returns true when it is fine to go on closing: no project, no unsaved changes, No, or Yes
     /// after saving. Returns false only on Cancel.
@@ -279,7 +281,9 @@ namespace ZentaRa.ViewModel
     {
       if (CheckForUnsavedChanges())
       {
-        // The window only closes when the unsaved-changes check lets it go on.
+        // The window only closes when the unsaved-changes check lets it go on; the shutdown that
+        // follows does not ask again.
+        _exitConfirmed = true;
         PrivateMessenger.Send(CloseDialogMessage.Success);
       }
     }
@@ -290,7 +294,7 @@ namespace ZentaRa.ViewModel
     /// </summary>
     private void OnInitShutdown(InitShutdownMessage msg)
     {
-      if (!CheckForUnsavedChanges())
+      if (!_exitConfirmed && !CheckForUnsavedChanges())
       {
         msg.CancelShutdown = true;
       }

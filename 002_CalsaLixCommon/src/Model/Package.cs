@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
+using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 
@@ -30,6 +32,52 @@ namespace CalsaLix.Common.Model
             Chapters = new ObservableCollection<Chapter>();
             Images = new ObservableCollection<DocImage>();
             Files = new ObservableCollection<EmbeddedFile>();
+
+            // Any change that Save writes marks the package unsaved: its own details, its chapters
+            // and their sections (added, moved or renamed), its images and its files.
+            PropertyChanged += (sender, e) => { if (e.PropertyName != IsDirtyProperty) IsDirty = true; };
+            Chapters.CollectionChanged += OnContentsChanged;
+            Images.CollectionChanged += OnContentsChanged;
+            Files.CollectionChanged += OnContentsChanged;
+        }
+
+        private void OnContentsChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            IsDirty = true;
+            if (e.NewItems != null)
+            {
+                foreach (var item in e.NewItems)
+                    WatchTitles(item as ObservableObject);
+            }
+        }
+
+        /// <summary>
+        /// A chapter or section that comes in is watched for title changes, and a chapter's
+        /// sections for additions and moves. The handler is removed first, so an item that moves
+        /// is not watched twice.
+        /// </summary>
+        private void WatchTitles(ObservableObject item)
+        {
+            var chapter = item as Chapter;
+            if (chapter == null && !(item is Section))
+                return;
+
+            item.PropertyChanged -= OnTitleChanged;
+            item.PropertyChanged += OnTitleChanged;
+            if (chapter != null)
+            {
+                chapter.Sections.CollectionChanged -= OnContentsChanged;
+                chapter.Sections.CollectionChanged += OnContentsChanged;
+                foreach (var section in chapter.Sections)
+                    WatchTitles(section);
+            }
+        }
+
+        private void OnTitleChanged(object sender, PropertyChangedEventArgs e)
+        {
+            // Chapter and Section name their title property alike.
+            if (e.PropertyName == Chapter.TitleProperty)
+                IsDirty = true;
         }
 
         public string Name

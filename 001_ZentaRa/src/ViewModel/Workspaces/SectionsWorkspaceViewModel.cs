@@ -16,11 +16,13 @@ namespace ZentaRa.ViewModel.Workspaces
 
     /// <summary>
     /// Registered once the imports are set, since the messenger is still null when the constructor
-    /// runs.
+    /// runs. The sidebar is composed here too, so it hears the first project change before its
+    /// view exists.
     /// </summary>
     protected override void HandleImportsSatisfied()
     {
       BroadcastMessenger.Register<ProjectChangedMessage>(OnProjectChanged);
+      Composition.Compose(Sidebar);
     }
 
     /// <summary>
