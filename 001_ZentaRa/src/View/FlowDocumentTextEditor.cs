@@ -100,8 +100,9 @@ namespace ZentaRa.View {
         protected override void OnContextMenuOpening(ContextMenuEventArgs e) {
 
             // With snapToText false, a click outside any text gives null, and the default menu
-            // opens.
-            TextPointer point = GetPositionFromPoint(new System.Windows.Point(e.CursorLeft, e.CursorTop), false);
+            // opens. The mouse is read relative to the editor, as e.CursorLeft and e.CursorTop are
+            // relative to the element under it (the Image, when a picture is clicked).
+            TextPointer point = GetPositionFromPoint(Mouse.GetPosition(this), false);
             if (point == null) {
                 base.OnContextMenuOpening(e);
                 return;
@@ -191,8 +192,12 @@ namespace ZentaRa.View {
                 // else, add it to the beginning
                 var block = insertionPosition.Paragraph;
                 // Puts the floater before the paragraph's first inline, so the image lands at the
-                // start of the caret's paragraph and not at the caret itself.
-                block.Inlines.InsertBefore(block.Inlines.FirstInline, f);
+                // start of the caret's paragraph and not at the caret itself; an empty paragraph
+                // just takes it.
+                if (block.Inlines.FirstInline == null)
+                    block.Inlines.Add(f);
+                else
+                    block.Inlines.InsertBefore(block.Inlines.FirstInline, f);
             }
         }
         #endregion
@@ -446,10 +451,11 @@ namespace ZentaRa.View {
             SniperStyle style = (args.Parameter as SniperStyle);
 
             // A null style or the default style clears the local value, so paragraphs fall back to
-            // their inherited style.
+            // their inherited style. Any other style is applied as the working copy that the
+            // document's resources hold, never as the listed base style.
             object value = DependencyProperty.UnsetValue;
             if (style != null && !style.IsDefault) {
-                value = style;
+                value = this.Document.Resources[style.Key];
             }
             this.SetValue(CurrentParagraphStyleProperty, value);
 

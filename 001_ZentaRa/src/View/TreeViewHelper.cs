@@ -105,7 +105,7 @@ namespace ZentaRa.View
     /// Index is where the dragged item would land in parent. When moving comes from this parent,
     /// rows above it yield i + 1 and rows at or below yield i, since removing it shifts the later
     /// rows up; a foreign item inserts before the first row whose top lies below the point, or at
-    /// the end.
+    /// the end. An empty parent, such as a new chapter, takes the item at index 0.
     /// </summary>
     private static int GetInsertIndex<T>(TreeView treeView,ItemsControl parent, 
       TreeViewItem moving, Point newLocation)
@@ -119,7 +119,7 @@ namespace ZentaRa.View
 
       if (rects.Length == 0)
       {
-        throw new InvalidOperationException("No tree view items, how are we dragging one?");
+        return 0;
       }
 
       var first = rects.First();

@@ -7,8 +7,7 @@ namespace CalsaLix.Common.MVVM.Controls
     /// <summary>
     /// Edits the stops of a GradientBrush in place: each stop's offset, adding and removing
     /// stops. SelectedStop is the stop whose colour another control may edit, e.g.
-    /// Color="{Binding SelectedStop.Color, ElementName=gradientEditor}". A frozen brush is
-    /// replaced by an editable copy.
+    /// Color="{Binding SelectedStop.Color, ElementName=gradientEditor}".
     /// </summary>
     public partial class GradientEditor : UserControl
     {
@@ -39,14 +38,7 @@ namespace CalsaLix.Common.MVVM.Controls
 
         private static void OnBrushChanged(DependencyObject sender, DependencyPropertyChangedEventArgs args)
         {
-            var editor = (GradientEditor)sender;
-            var brush = args.NewValue as GradientBrush;
-            if (brush != null && brush.IsFrozen)
-            {
-                editor.Brush = brush.Clone();
-                return;
-            }
-            editor.SelectedStop = null;
+            ((GradientEditor)sender).SelectedStop = null;
         }
 
         private void AddStop_Click(object sender, RoutedEventArgs e)

@@ -78,8 +78,13 @@ namespace ZentaRa.View.Adorners
 				_line.Visibility = Visibility.Visible;
 
 				// An index past the end of another chapter means appending, so the line goes under
-				// its last section.
-				if (newSectionIndex >= chapter.Items.Count)
+				// its last section, or under the chapter's own row when it has none.
+				if (chapter.Items.Count == 0)
+				{
+					rect = TreeViewHelper.GetRect(_treeView, _treeView, _treeView.Items[newChapterIndex]);
+					_location = new Point(rect.Left, rect.Bottom);
+				}
+				else if (newSectionIndex >= chapter.Items.Count)
 				{
 					rect = TreeViewHelper.GetRect(_treeView, chapter, chapter.Items[chapter.Items.Count - 1]);
 					_location = new Point(rect.Left, rect.Bottom);

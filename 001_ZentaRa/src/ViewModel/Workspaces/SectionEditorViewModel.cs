@@ -178,11 +178,12 @@ namespace ZentaRa.ViewModel.Workspaces
                 if (SetValue(SectionStyleProperty, value))
                 {
                     // The placeholder clears the local style rather than being assigned as a real
-                    // style.
+                    // style. The document gets the working copy; the listed base style stays
+                    // editable on the Styles page.
                     if (value == NullStyle.Instance)
                         Section.Document.ClearValue(FrameworkContentElement.StyleProperty);
                     else
-                        Section.Document.Style = value;
+                        Section.Document.Style = ProjectService.GetWorkingStyle(value);
                     // Any style change through this setter marks the section for saving.
                     Section.IsDirty = true;
                 }

@@ -11,7 +11,8 @@ namespace ZentaRa.ViewModel.Dialogs.BrushEditors
 
     /// <summary>
     /// A fresh editor starts with a black-to-white gradient at 90 degrees, so a brush is always
-    /// present once activated.
+    /// present once activated. A brush that is already set is edited as a copy, as a brush from a
+    /// style is frozen.
     /// </summary>
     protected override void OnActivate()
     {
@@ -19,6 +20,7 @@ namespace ZentaRa.ViewModel.Dialogs.BrushEditors
       {
         Brush = new LinearGradientBrush(Colors.Black,Colors.White, 90);
       }
+      else Brush = Brush.Clone();
     }
   }
 }

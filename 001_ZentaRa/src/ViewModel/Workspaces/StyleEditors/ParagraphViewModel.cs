@@ -90,7 +90,7 @@ namespace ZentaRa.ViewModel.Workspaces.StyleEditors
         public ParagraphViewModel(SniperStyle style)
             : base(style)
         {
-            // Short-paragraph styles get the short example preview.
+            // Heading styles get the short example preview.
             ShowShortExample = (style.Target == StyleTarget.Heading);
 
             // Bold and italic count only on exact Bold or Italic, so a weight such as SemiBold
