@@ -28,5 +28,16 @@ namespace ZentaRa.Tests
             Assert.Equal(canCreate, viewModel.CreateProjectCommand.CanExecute(null));
             Directory.Delete(folder, true);
         }
+
+        [Fact]
+        public void CreateProject_FolderWithoutBackslashFollowsTitleAndCreateFolder()
+        {
+            var viewModel = new CreateProjectViewModel("Old", "Old.shproj", "Old", true) { FileSystem = new FileSystem() };
+
+            viewModel.Title = "New";
+            Assert.Equal("New", viewModel.ProjectFolder);
+            viewModel.CreateFolder = false;
+            Assert.Equal("", viewModel.ProjectFolder);
+        }
     }
 }

@@ -34,6 +34,7 @@ namespace ZentaRa.Tests
 
         [Theory]
         [InlineData("", LinkMode.Section, null, false)]
+        [InlineData("Home", LinkMode.Section, null, false)]
         [InlineData(" ", LinkMode.Web, "https://example.com/", false)]
         [InlineData("Home", LinkMode.Web, "ftp://example.com/", false)]
         [InlineData("Home", LinkMode.Web, "home.html", false)]

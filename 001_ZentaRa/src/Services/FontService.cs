@@ -19,9 +19,10 @@ namespace ZentaRa.Services
             if (_fonts == null)
             {
                 // Sorted by family name in the current UI culture, e.g. "en-US", so the order
-                // matches what the user reads.
+                // matches what the user reads; a font with no name in that language sorts by its
+                // source name, which is what the lists show.
                 _fonts = (from ff in Fonts.SystemFontFamilies
-                          orderby ff.FamilyNames[System.Windows.Markup.XmlLanguage.GetLanguage(System.Globalization.CultureInfo.CurrentCulture.IetfLanguageTag)]
+                          orderby ff.FamilyNames[System.Windows.Markup.XmlLanguage.GetLanguage(System.Globalization.CultureInfo.CurrentCulture.IetfLanguageTag)] ?? ff.Source
                           select ff).ToArray();
             }
             return _fonts;

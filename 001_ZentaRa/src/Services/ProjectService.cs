@@ -313,6 +313,7 @@ namespace ZentaRa.Services
             var isWorkingCopy = true;
 
             var targetStyle = new SniperStyle(sourceStyle.Target, sourceStyle.Name, sourceStyle.Id, isWorkingCopy);
+            targetStyle.IsDefault = sourceStyle.IsDefault;
             foreach (var setter in sourceStyle.Setters.CastOrDrop<Setter>())
             {
                 targetStyle.Setters.Add(new Setter(setter.Property, setter.Value));

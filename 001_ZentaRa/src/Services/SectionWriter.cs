@@ -43,18 +43,23 @@ namespace ZentaRa.Services
          var res = section.Document.Resources;
          section.Document.Resources = null;
 
-         using(SafeWriteStream s = new SafeWriteStream(section.FullPath, FileSystem))
-         using (XmlWriter xw = XmlWriter.Create(s, settings))
+         try
          {
-            XamlDesignerSerializationManager dsm = new XamlDesignerSerializationManager(xw);
-            dsm.XamlWriterMode = XamlWriterMode.Expression;
+            using(SafeWriteStream s = new SafeWriteStream(section.FullPath, FileSystem))
+            using (XmlWriter xw = XmlWriter.Create(s, settings))
+            {
+               XamlDesignerSerializationManager dsm = new XamlDesignerSerializationManager(xw);
+               dsm.XamlWriterMode = XamlWriterMode.Expression;
 
-            XamlWriter.Save(section.Document, dsm);
+               XamlWriter.Save(section.Document, dsm);
 
-            s.Done();
+               s.Done();
+            }
          }
-
-         section.Document.Resources = res;
+         finally
+         {
+            section.Document.Resources = res;
+         }
          section.IsDirty = false;
          section.IsFilePresent = FileSystem.FileExists(section.FullPath);
       }

@@ -57,8 +57,9 @@ namespace ZentaRa.View {
 
         #region SetFontSize CommandBinding
         private void OnSetFontSize(object sender, ExecutedRoutedEventArgs args) {
-            // A null parameter is passed through as a null font size value.
+            // A null parameter leaves the font size as it is.
             double? fontSize = (double?)args.Parameter;
+            if (fontSize == null) return;
             Selection.ApplyPropertyValue(Inline.FontSizeProperty, fontSize);
         }
         #endregion
@@ -365,8 +366,8 @@ namespace ZentaRa.View {
             const LogicalDirection direction = LogicalDirection.Forward;
 
             // Starts from the paragraph at start and passes each following block to the predicate;
-            // iteration stops when the predicate returns false or the selection's end paragraph is
-            // reached.
+            // iteration stops when the predicate returns false, the selection's end paragraph is
+            // reached, or no block follows.
             Block nextBlock = start.Paragraph;
 
             do {
@@ -386,7 +387,7 @@ namespace ZentaRa.View {
                 }
                 nextBlock = b;
 
-            } while (predicate(nextBlock) && nextBlock != Selection.End.Paragraph);
+            } while (nextBlock != null && predicate(nextBlock) && nextBlock != Selection.End.Paragraph);
         }
 
         /// <summary>
@@ -476,12 +477,13 @@ namespace ZentaRa.View {
                 paras.Add(Selection.Start.Paragraph);
                 do {
                     // Walks NextBlock siblings until the end paragraph is reached, collecting only
-                    // Paragraph blocks.
+                    // Paragraph blocks; an end paragraph that is no sibling (inside a list or a
+                    // table) ends the walk at the last sibling.
                     b = b.NextBlock;
                     if (b is Paragraph) {
                         paras.Add(b as Paragraph);
                     }
-                } while (b != Selection.End.Paragraph);
+                } while (b != null && b != Selection.End.Paragraph);
             }
 
             // apply changes

@@ -124,7 +124,7 @@ namespace ZentaRa.View
 
       var first = rects.First();
       var last = rects.Last();
-      if (first == last)
+      if (first == last && movingIndex >= 0)
       {
         return 0;
       }
@@ -134,7 +134,7 @@ namespace ZentaRa.View
       }
       if (last.Bottom <= newLocation.Y)
       {
-        return rects.Length - 1;
+        return movingIndex >= 0 ? rects.Length - 1 : rects.Length;
       }
 
       // IndexFromContainer returns -1 when moving is not a child of this parent.

@@ -69,10 +69,20 @@ namespace ZentaRa.Services.Builder
                 // 2. Check every block in the section
                 //    If it does not have a name, write a reasonable name for it.
                 XDocument doc;
-                using (XmlReader reader = XmlReader.Create(filename, _readerSettings))
+                try
                 {
-                    // Line info is kept so link messages can report line numbers.
-                    doc = XDocument.Load(reader, LoadOptions.SetLineInfo);
+                    using (XmlReader reader = XmlReader.Create(filename, _readerSettings))
+                    {
+                        // Line info is kept so link messages can report line numbers.
+                        doc = XDocument.Load(reader, LoadOptions.SetLineInfo);
+                    }
+                }
+                catch (XmlException ex)
+                {
+                    // A section that is not well-formed XML is reported, and the other sections
+                    // are still checked.
+                    result.Messages.Add(new BuildMessage() { Message = ex.Message, Section = section, MessageLevel = MessageLevel.Error, LineNumber = ex.LineNumber, Position = ex.LinePosition });
+                    return result;
                 }
                 XNamespace defaultNS = doc.Root.Name.Namespace;
                 IEnumerable<XElement> blocks = doc.Root.Elements();
@@ -175,7 +185,7 @@ namespace ZentaRa.Services.Builder
         void CheckLinks(PublisherSection section, IEnumerable<XElement> hyperlinks, CheckSectionResult result)
         {
             IEnumerable<XElement> internalLinks = from hyperlink in hyperlinks
-                                                  where hyperlink.Attribute("NavigateUri").Value.StartsWith("internal")
+                                                  where (hyperlink.GetOptionalAttribute("NavigateUri") ?? "").StartsWith("internal")
                                                   select hyperlink;
 
             foreach (XElement link in internalLinks)

@@ -150,8 +150,8 @@ namespace ZentaRa.View.Browsers
     }
 
     /// <summary>
-    /// Assumes the template is applied and a project is loaded; PART_Tree, PART_List and
-    /// FilteredItems are dereferenced unchecked.
+    /// Assumes the template is applied; PART_Tree and PART_List are dereferenced unchecked, and
+    /// FilteredItems is refreshed only while a project is loaded.
     /// </summary>
     static void OnSearchStringChanged(DependencyObject source, DependencyPropertyChangedEventArgs args)
     {
@@ -170,7 +170,10 @@ namespace ZentaRa.View.Browsers
         browser.PART_List.Visibility = Visibility.Visible;
       }
 
-      browser.FilteredItems.Refresh();
+      if (browser.FilteredItems != null)
+      {
+        browser.FilteredItems.Refresh();
+      }
     }
 
     public static readonly DependencyProperty FilteredItemsProperty =

@@ -49,13 +49,14 @@ namespace ZentaRa.View.Dialogs
     }
 
     /// <summary>
-    /// Going back, the checked control writes its own mode; the unchecked value is ignored because
-    /// the parameter alone picks the result.
+    /// Going back, the checked control writes its own mode; an unchecked control writes nothing,
+    /// so it cannot undo the mode that another control has just set.
     /// </summary>
     public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
     {
       string mode = parameter as string;
       if (mode == null) return DependencyProperty.UnsetValue;
+      if (!true.Equals(value)) return Binding.DoNothing;
       return Enum.Parse(targetType, mode);
     }
   }

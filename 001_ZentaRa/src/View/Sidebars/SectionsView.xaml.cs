@@ -197,6 +197,13 @@ namespace ZentaRa.View.Sidebars
             // Initiate the drag-and-drop operation.
             DragDrop.DoDragDrop(this.treeView, data, DragDropEffects.Move);
 
+            // A drag that was cancelled or dropped elsewhere leaves its adorners; they go now.
+            foreach (IDragAndDropAdorner adorner in _adorners)
+            {
+                layer.Remove(adorner as Adorner);
+            }
+            _adorners.Clear();
+
             _isDragging = false;
         }
 

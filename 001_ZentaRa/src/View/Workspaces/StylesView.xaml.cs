@@ -23,7 +23,7 @@ namespace ZentaRa.View.Workspaces
                 && filteredStyleListView.Items.Count > 0)
             {
                 var item = (ListViewItem)filteredStyleListView.ItemContainerGenerator.ContainerFromItem(filteredStyleListView.Items[0]);
-                item.Focus();
+                if (item != null) item.Focus();
                 e.Handled = true;
             }
         }

@@ -90,7 +90,7 @@ namespace ZentaRa.ViewModel.Dialogs
       private string GetFolderNameWithoutTitle()
       {
          string foldWithTitle = ProjectFolder;
-         return foldWithTitle.Substring(0, foldWithTitle.LastIndexOf('\\')); // lop off the bit after the last '\'
+         return foldWithTitle.Substring(0, Math.Max(0, foldWithTitle.LastIndexOf('\\'))); // lop off the bit after the last '\', or all of it when there is none
       }
 
       private string GetPathSafeTitle()
@@ -159,7 +159,7 @@ namespace ZentaRa.ViewModel.Dialogs
          {
 
             if (CreateFolder)
-               ProjectFolder = Path.Combine(res, Title);
+               ProjectFolder = Path.Combine(res, GetPathSafeTitle());
             else
                ProjectFolder = res;
          }

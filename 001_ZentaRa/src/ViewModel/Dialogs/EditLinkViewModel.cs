@@ -128,7 +128,7 @@ namespace ZentaRa.ViewModel.Dialogs
          switch (LinkMode)
          {
             case LinkMode.Section:
-               return true;
+               return SelectedSection != null;
             case LinkMode.EmbeddedFile:
                return SelectedFile != null;
             case LinkMode.Web:

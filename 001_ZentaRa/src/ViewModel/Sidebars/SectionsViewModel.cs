@@ -207,7 +207,7 @@ namespace ZentaRa.ViewModel.Sidebars
             if (target == null) return;
 
             var sec = target as SectionViewModel;
-            EditSection(sec.Section);
+            EditSection(sec != null ? sec.Section : target as Model.PublisherSection);
         }
 
         /// <summary>

@@ -91,11 +91,12 @@ namespace ZentaRa.ViewModel.Workspaces
 
         /// <summary>
         /// Property setters write back into _project, so it must be assigned before any of them
-        /// run.
+        /// run; a message without a project leaves the fields as they are.
         /// </summary>
         private void OnProjectChanged(ProjectChangedMessage message)
         {
             _project = message.NewProject;
+            if (_project == null) return;
             // A missing or non-section title id gives a null title section, which the setter then
             // stores back as a null id.
             TitleSection = _project.TryGetSectionById(_project.TitleSectionId) as PublisherSection;

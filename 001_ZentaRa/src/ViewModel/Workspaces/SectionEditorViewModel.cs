@@ -94,6 +94,15 @@ namespace ZentaRa.ViewModel.Workspaces
                 Title = Section.Title;
         }
 
+        /// <summary>
+        /// A closed editor stops following its section, which lives on in the project.
+        /// </summary>
+        protected override bool CloseTab()
+        {
+            Section.PropertyChanged -= Section_PropertyChanged;
+            return true;
+        }
+
         #region Imports
 
         [Import]

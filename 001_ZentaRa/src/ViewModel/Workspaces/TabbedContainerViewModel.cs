@@ -26,6 +26,7 @@ namespace ZentaRa.ViewModel.Workspaces
             {
                 case NotifyCollectionChangedAction.Add:
                 case NotifyCollectionChangedAction.Replace:
+                    if (args.OldItems != null) args.OldItems.Cast<TTab>().Run(tab => tab.TabContainer = null);
                     args.NewItems.Cast<TTab>().Run(tab => tab.TabContainer = this);
                     break;
                 case NotifyCollectionChangedAction.Remove:
@@ -34,12 +35,15 @@ namespace ZentaRa.ViewModel.Workspaces
                 case NotifyCollectionChangedAction.Move:
                     break;
                 case NotifyCollectionChangedAction.Reset:
-                    // On Reset the old items are not reported, so only the tabs still in the
-                    // collection get cleared.
-                    this.Tabs.Cast<TTab>().Run(tab => tab.TabContainer = null);
+                    // On Reset the old items are not reported, so the tabs held before the change
+                    // get cleared.
+                    _tabs.Run(tab => tab.TabContainer = null);
                     break;
             }
+            _tabs = this.Tabs.ToArray();
         }
+
+        private TTab[] _tabs = new TTab[0];
 
         void ITabContainer.RemoveItem(WorkspaceTabViewModelBase tabItem)
         {

@@ -359,10 +359,11 @@ namespace ZentaRa.ViewModel.Dialogs.BrushEditors
                 if (b.ImageSource != null)
                 {
                     // The image ID is read from the brush source to find the matching project
-                    // image.
+                    // image; an ID that no project image has leaves the editor without an image.
                     var imageId = CalsaLix.Common.MVVM.DocumentExtensions.SniperImage.GetImageId(b.ImageSource);
                     _sourceImage = ImageManager.GetImage(imageId) as Model.PublisherImage;
-                    SourceImage = _sourceImage.Image;
+                    if (_sourceImage != null)
+                        SourceImage = _sourceImage.Image;
                 }
                 Opacity = b.Opacity;
                 Stretch = b.Stretch;
