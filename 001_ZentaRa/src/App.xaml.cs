@@ -23,11 +23,11 @@ namespace ZentaRa
             base.OnStartup(e);
             // The catalog spans this assembly, the MVVM library and the common library, so exports
             // from all three resolve.
-            var catalog1 = new AssemblyCatalog(typeof(App).Assembly);
-            var catalog2 = new AssemblyCatalog(typeof(ViewModelBase).Assembly);
-            var catalog3 = new AssemblyCatalog(typeof(CalsaLix.Common.FileSystem).Assembly);
-            var catalog4 = new AggregateCatalog(catalog1, catalog2, catalog3);
-            Composition.Container = new CompositionContainer(catalog4);
+            var appCatalog = new AssemblyCatalog(typeof(App).Assembly);
+            var mvvmCatalog = new AssemblyCatalog(typeof(ViewModelBase).Assembly);
+            var commonCatalog = new AssemblyCatalog(typeof(CalsaLix.Common.FileSystem).Assembly);
+            var catalog = new AggregateCatalog(appCatalog, mvvmCatalog, commonCatalog);
+            Composition.Container = new CompositionContainer(catalog);
             // Composing the app itself fills its imports and publishes its own exports, such as
             // MainDispatcher.
             Composition.Container.ComposeParts(this);

@@ -50,16 +50,16 @@ namespace ZentaRa.Model
 		/// Maps schema validation severity to a message level; any other value throws
 		/// ArgumentException.
 		/// </summary>
-		public static MessageLevel Convert(XmlSeverityType xmlError)
+		public static MessageLevel Convert(XmlSeverityType severity)
 		{
-			switch (xmlError)
+			switch (severity)
 			{
 				case XmlSeverityType.Error:
 					return MessageLevel.Error;
 				case XmlSeverityType.Warning:
 					return MessageLevel.Warning;
 				default:
-					throw new ArgumentException("Invalid XmlSeverityType: " + xmlError);
+					throw new ArgumentException("Invalid XmlSeverityType: " + severity);
 			}
 		}
 	}

@@ -90,14 +90,14 @@ namespace ZentaRa.Services
         }
 
         // Reads the set of chapters from the XML file
-        private void ReadChapters(Project project, XElement tagsElement)
+        private void ReadChapters(Project project, XElement chaptersElement)
         {
             // A project with no chapters element gets no chapters, and reading carries on.
-            if (tagsElement == null)
+            if (chaptersElement == null)
                 return;
 
             // Lazy query; each chapter is built only as the loop below enumerates it.
-            var chapters = tagsElement.Elements().Select(tagElement => ReadChapters(tagElement, project));
+            var chapters = chaptersElement.Elements().Select(chapterElement => ReadChapter(chapterElement, project));
             foreach (var chapter in chapters)
             {
                 project.Chapters.Add(chapter);
@@ -108,7 +108,7 @@ namespace ZentaRa.Services
         /// Builds one chapter. Its id and name attributes are required in practice: a missing one
         /// throws a null reference.
         /// </summary>
-        private PublisherChapter ReadChapters(XElement chapterElem, Project project)
+        private PublisherChapter ReadChapter(XElement chapterElem, Project project)
         {
             var chapter = new PublisherChapter(chapterElem.Attribute(ProjectFileConstants.nId).ReadId(), 
                 chapterElem.Attribute(ProjectFileConstants.nName).Value,
@@ -191,14 +191,14 @@ namespace ZentaRa.Services
         private PublisherEmbeddedFile ReadFile(string fullBasePath, XElement fileElem)
         {
             var sourceFilename = fileElem.GetRequiredAttribute(ProjectFileConstants.nSource);
-            var img = new PublisherEmbeddedFile
+            var file = new PublisherEmbeddedFile
             {
                 Id = fileElem.Attribute(ProjectFileConstants.nId).ReadId(),
                 Name = fileElem.GetOptionalAttribute(ProjectFileConstants.nName),
                 Source = sourceFilename,
                 FullPath = Path.Combine(fullBasePath, sourceFilename)
             };
-            return img;
+            return file;
         }
     }
 }

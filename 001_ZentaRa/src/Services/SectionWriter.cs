@@ -64,7 +64,7 @@ namespace ZentaRa.Services
          section.IsFilePresent = FileSystem.FileExists(section.FullPath);
       }
 
-      private void FixBlockNames(FlowDocument Document)
+      private void FixBlockNames(FlowDocument document)
       {
          HashSet<string> blockNames = new HashSet<string>();
          var blocksWithBadNames = new List<Block>();
@@ -73,7 +73,7 @@ namespace ZentaRa.Services
             @"^para(?<id>[0-9]+)$",
             RegexOptions.Compiled);
 
-         Queue<Block> blockList = new Queue<Block>(Document.Blocks);
+         Queue<Block> blockList = new Queue<Block>(document.Blocks);
          while (blockList.Count > 0)
          {
             Block block = blockList.Dequeue();

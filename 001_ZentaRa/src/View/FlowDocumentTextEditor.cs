@@ -264,7 +264,7 @@ namespace ZentaRa.View {
             // Paragraph style
             SetCurrentParagraphStyle();
 
-            CurrentHyperlink = SetCurrentHyperLink();
+            CurrentHyperlink = GetCurrentHyperlink();
 
             SelectedText = Selection;
 
@@ -278,7 +278,7 @@ namespace ZentaRa.View {
         /// Walks up from the selection start through TextElement parents and returns the nearest
         /// enclosing Hyperlink, or null.
         /// </summary>
-        private Hyperlink SetCurrentHyperLink() {
+        private Hyperlink GetCurrentHyperlink() {
             var parent = Selection.Start.Parent;
             do {
                 if (parent is Hyperlink) {
@@ -436,16 +436,16 @@ namespace ZentaRa.View {
 
             // enumerate all blocks that are included in the selection and return a common
             // style if all paragraphs are styled the same
-            SniperStyle run = Selection.Start.Paragraph.Style as SniperStyle;
+            SniperStyle commonStyle = Selection.Start.Paragraph.Style as SniperStyle;
             IterateBlocks(Selection.Start, Selection.End, (b) => {
-                if (b.Style != run) {
+                if (b.Style != commonStyle) {
                     // different styles in this paragraph
-                    run = null;
+                    commonStyle = null;
                     return false;
                 }
                 return true;
             });
-            CurrentParagraphStyle = run;
+            CurrentParagraphStyle = commonStyle;
         }
 
         private void OnSetParagraphStyle(object sender, ExecutedRoutedEventArgs args) {

@@ -173,13 +173,13 @@ namespace ZentaRa.View
 
     /// <summary>
     /// Bounds of an item's container in tree view coordinates; the container must be realised or
-    /// ctlt is null.
+    /// container is null.
     /// </summary>
     public static Rect GetRect(this TreeView treeView, ItemsControl parent, object item)
     {
-      var ctlt = parent.ItemContainerGenerator.ContainerFromItem(item) as TreeViewItem;
-      var absLoc = ctlt.TransformToAncestor(treeView).Transform(origin);
-      return new Rect(absLoc, ctlt.RenderSize);
+      var container = parent.ItemContainerGenerator.ContainerFromItem(item) as TreeViewItem;
+      var absLoc = container.TransformToAncestor(treeView).Transform(origin);
+      return new Rect(absLoc, container.RenderSize);
     }
 
   }

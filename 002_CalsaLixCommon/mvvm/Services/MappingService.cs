@@ -54,10 +54,10 @@ namespace CalsaLix.Common.MVVM.Services
         private static Type GetViewType(Type viewModelType)
         {
             string name = viewModelType.Name;
-            int arity = name.IndexOf('`');
-            if (arity >= 0)
+            int backtickIndex = name.IndexOf('`');
+            if (backtickIndex >= 0)
             {
-                name = name.Substring(0, arity);
+                name = name.Substring(0, backtickIndex);
             }
             if (name.EndsWith("ViewModel"))
             {

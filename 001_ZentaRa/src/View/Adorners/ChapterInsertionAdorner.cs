@@ -31,9 +31,9 @@ namespace ZentaRa.View.Adorners
         {
             // When the target index equals the item's own index the move would change nothing, so
             // the line is hidden.
-            int fromIndex = TreeViewHelper.GetChapterInsertIndex(_treeView, _moving, newLocation);
+            int targetIndex = TreeViewHelper.GetChapterInsertIndex(_treeView, _moving, newLocation);
             int myIndex = _treeView.ItemContainerGenerator.IndexFromContainer(_moving);
-            if (fromIndex == myIndex)
+            if (targetIndex == myIndex)
             {
                 _line.Visibility = Visibility.Hidden;
                 
@@ -41,13 +41,13 @@ namespace ZentaRa.View.Adorners
             else
             {
                 _line.Visibility = Visibility.Visible;
-                Rect r = TreeViewHelper.GetRect(_treeView, _treeView, _treeView.Items[fromIndex]);
+                Rect r = TreeViewHelper.GetRect(_treeView, _treeView, _treeView.Items[targetIndex]);
                 // The line runs from x 0 to the row width; its position comes only from the
                 // transform.
                 _line.X2 = r.Width;
                 // Moving up puts the line above the target row and moving down puts it below,
                 // because the item lands before or after it.
-                if (myIndex > fromIndex)
+                if (myIndex > targetIndex)
                 {
                     _location = new Point(r.Left, r.Top);
                 }

@@ -92,23 +92,23 @@ namespace ZentaRa.View.Browsers
 		/// <param name="args">Event arguments.</param>
 		private static void OnProjectChanged(DependencyObject sender, DependencyPropertyChangedEventArgs args)
 		{
-			FileBrowser drawer = sender as FileBrowser;
+			FileBrowser browser = sender as FileBrowser;
 
-			if (drawer == null)
+			if (browser == null)
 			{
 				return;
 			}
 
-			if (drawer.Project == null)
+			if (browser.Project == null)
 			{
-				drawer.FilteredFiles = null;
+				browser.FilteredFiles = null;
 				return;
 			}
 
 			// A new CollectionViewSource gives this control its own view, so its filter does not
 			// touch other views of the same Files collection.
-			drawer.FilteredFiles = new CollectionViewSource() { Source = drawer.Project.Files }.View;
-			drawer.FilteredFiles.Filter = drawer.FilterItem;
+			browser.FilteredFiles = new CollectionViewSource() { Source = browser.Project.Files }.View;
+			browser.FilteredFiles.Filter = browser.FilterItem;
 		}
 
 		#endregion
@@ -145,21 +145,21 @@ namespace ZentaRa.View.Browsers
 		/// <param name="args">Event arguments.</param>
 		private static void OnSearchStringChanged(DependencyObject source, DependencyPropertyChangedEventArgs args)
 		{
-			FileBrowser drawer = source as FileBrowser;
+			FileBrowser browser = source as FileBrowser;
 
 			// Blank or whitespace-only text turns filtering off and every file is shown.
-			if (string.IsNullOrWhiteSpace(drawer.SearchString))
+			if (string.IsNullOrWhiteSpace(browser.SearchString))
 			{
-				drawer._filterString = null;
+				browser._filterString = null;
 			}
 			else
 			{
-				drawer._filterString = ProcessStringForFiltering(drawer.SearchString);
+				browser._filterString = ProcessStringForFiltering(browser.SearchString);
 			}
 
-			if (drawer.FilteredFiles != null)
+			if (browser.FilteredFiles != null)
 			{
-				drawer.FilteredFiles.Refresh();
+				browser.FilteredFiles.Refresh();
 			}
 		}
 

@@ -34,9 +34,8 @@ namespace ZentaRa.View.Workspaces
         /// </summary>
         private void OnChangeVisualState(string newState)
         {
-            bool visible = true;
             // The third argument requests animated transitions between states.
-            VisualStateManager.GoToElementState(grid, newState, visible);
+            VisualStateManager.GoToElementState(grid, newState, true);
         }
     }
 }
