@@ -81,7 +81,7 @@ namespace CalsaLix.Common.MVVM
         protected bool SetValue<T>(string propertyName, T value, out T oldValue)
         {
             oldValue = GetValue<T>(propertyName);
-            return SetValue(propertyName, (object)value);
+            return SetValue(propertyName, value);
         }
 
         /// <summary>

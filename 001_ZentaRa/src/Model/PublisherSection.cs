@@ -48,7 +48,7 @@ namespace ZentaRa.Model
         /// <summary>
         /// Default no-arg constructor.
         /// </summary>
-        public PublisherSection() : base() { }
+        public PublisherSection() { }
 
         /// <summary>
         /// Creates a publisher section based upon the provided data.

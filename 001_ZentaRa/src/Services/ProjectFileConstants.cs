@@ -91,72 +91,72 @@ namespace ZentaRa.Services
         /// <summary>
         /// Name of output file attribute.
         /// </summary>
-        public static readonly XName nOutputFile = (XName)"OutputFile";
+        public static readonly XName nOutputFile = "OutputFile";
 
         /// <summary>
         /// Name of data element name attribute.
         /// </summary>
-        public static readonly XName nName = (XName)"Name";
+        public static readonly XName nName = "Name";
 
         /// <summary>
         /// Name of section source attribute.
         /// </summary>
-        public static readonly XName nSource = (XName)"Source";
+        public static readonly XName nSource = "Source";
 
         /// <summary>
         /// Name of Id Attribute
         /// </summary>
-        public static readonly XName nId = (XName)"Id";
+        public static readonly XName nId = "Id";
 
         /// <summary>
         /// Name of reference Id attribute.
         /// </summary>
-        public static readonly XName nIdRef = (XName)"IdRef";
+        public static readonly XName nIdRef = "IdRef";
 
         /// <summary>
         /// Name of registered section title id attribute.
         /// </summary>
-        public static readonly XName nTitleSectionRef = (XName)"TitleSectionRef";
+        public static readonly XName nTitleSectionRef = "TitleSectionRef";
 
         /// <summary>
         /// Name of bookspine image reference attribute.
         /// </summary>
-        public static readonly XName nBookspineImageRef = (XName)"BookspineImageRef";
+        public static readonly XName nBookspineImageRef = "BookspineImageRef";
 
         /// <summary>
         /// Name of publisher element.
         /// </summary>
-        public static readonly XName nPublisher = (XName)"Publisher";
+        public static readonly XName nPublisher = "Publisher";
 
         /// <summary>
         /// Name of copyright element.
         /// </summary>
-        public static readonly XName nCopyright = (XName)"Copyright";
+        public static readonly XName nCopyright = "Copyright";
 
         /// <summary>
         /// Name of project Url element.
         /// </summary>
-        public static readonly XName nProjectUrl = (XName)"ProjectUrl";
+        public static readonly XName nProjectUrl = "ProjectUrl";
 
         /// <summary>
         /// Name of family element.
         /// </summary>
-        public static readonly XName nFamily = (XName)"Family";
+        public static readonly XName nFamily = "Family";
 
         /// <summary>
         /// Name of project version element.
         /// </summary>
-        public static readonly XName nProjectVersion = (XName)"ProjectVersion";
+        public static readonly XName nProjectVersion = "ProjectVersion";
 
         /// <summary>
         /// Name of publish path element.
         /// </summary>
-        public static readonly XName nPublishPath = (XName)"PublishPath";
+        public static readonly XName nPublishPath = "PublishPath";
 
         /// <summary>
         /// Name of StylesFile element.
         /// </summary>
-        public static readonly XName nStylesFile = (XName)"StylesFile";     
+        public static readonly XName nStylesFile = "StylesFile";     
         
         #endregion
     }

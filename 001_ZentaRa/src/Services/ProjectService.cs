@@ -56,7 +56,7 @@ namespace ZentaRa.Services
             }
             else
             {
-                _nextSectionId = _project.Chapters.SelectMany(c => c.Sections, (c, s) => s).NextId();
+                _nextSectionId = _project.Chapters.SelectMany(c => c.Sections).NextId();
                 _nextChapterId = _project.Chapters.NextId();
             }
         }

@@ -17,10 +17,10 @@ namespace ZentaRa.Services
         }
 
         // Read an attribute value as an in ID value, or return null
-        public static Nullable<int> TryReadId(this XAttribute attr)
+        public static int? TryReadId(this XAttribute attr)
         {
             // A missing attribute gives null, but one that is present and malformed still throws.
-            return attr == null ? null : new Nullable<int>(attr.ReadId());
+            return attr == null ? null : attr.ReadId();
         }
     }
 }

@@ -17,7 +17,7 @@ namespace ZentaRa.ViewModel.Dialogs
       ImageViewModel _imageVM = new ImageViewModel();
       SolidColorViewModel _solidVM = new SolidColorViewModel();
 
-      public SelectBrushViewModel(Project project, System.Windows.Media.Brush brush)
+      public SelectBrushViewModel(Project project, Brush brush)
       {
          Composition.Compose(_gradientVM, _imageVM, _solidVM);
 

@@ -29,7 +29,7 @@ namespace ZentaRa.ViewModel.Dialogs
 
             ImportImageCommand = new BasicCommand("ImportImageCommand", OnImport);
 
-            base.SelectedItem = currentImage;
+            SelectedItem = currentImage;
         }
 
         [Import]

@@ -23,7 +23,7 @@ namespace ZentaRa.ViewModel.NavigationItems
         {
             // Passing 6 as the display order places this item in the navigation list relative to
             // the other items.
-            base.Workspace = new BuildReportViewModel();
+            Workspace = new BuildReportViewModel();
         }
 
         /// <summary>

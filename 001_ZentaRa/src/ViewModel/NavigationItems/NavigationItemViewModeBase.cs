@@ -87,7 +87,7 @@ namespace ZentaRa.ViewModel.NavigationItems
                 {
                     if (this.Workspace != null)
                     {
-                        if (value == true)
+                        if (value)
                         {
                             this.Workspace.Activate();
                         }

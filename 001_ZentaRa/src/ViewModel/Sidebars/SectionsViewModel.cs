@@ -265,7 +265,7 @@ namespace ZentaRa.ViewModel.Sidebars
 
             if (target is Model.PublisherSection)
             {
-                handleSection((target as Model.PublisherSection));
+                handleSection(target as Model.PublisherSection);
                 return;
             }
 
@@ -277,7 +277,7 @@ namespace ZentaRa.ViewModel.Sidebars
 
             if (target is Model.PublisherChapter)
             {
-                handleChapter((target as Model.PublisherChapter));
+                handleChapter(target as Model.PublisherChapter);
                 return;
             }
 

@@ -104,7 +104,7 @@ namespace ZentaRa.ViewModel.Workspaces.StyleEditors
             }
         }
 
-        public System.Collections.Generic.IEnumerable<System.Windows.Media.FontFamily> Fonts { get; private set; }
+        public IEnumerable<FontFamily> Fonts { get; private set; }
 
         public FontFamily Font
         {
