@@ -263,11 +263,9 @@ namespace ZentaRa.View.Sidebars
 
             if (chapter == null || tvFrom == null) return false;
 
-            int? targetIndex = TreeViewHelper.GetChapterInsertIndex(treeView, tvFrom, dropPt);
+            int targetIndex = TreeViewHelper.GetChapterInsertIndex(treeView, tvFrom, dropPt);
             
-            // Assumes the helper always returns an index for a chapter drop, because a null value
-            // would throw here.
-            this.MoveChapterToIndex(chapter, targetIndex.Value);
+            this.MoveChapterToIndex(chapter, targetIndex);
 
             // ensure target chapter is visible
             tvFrom.BringIntoView();

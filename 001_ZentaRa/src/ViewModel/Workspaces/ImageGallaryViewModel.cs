@@ -92,8 +92,7 @@ namespace ZentaRa.ViewModel.Workspaces
             if (!id.HasValue)
                 return;
             
-            DocImage pi = ImageManager.GetImage(id.Value);
-            SelectedItem = pi;
+            SelectedItem = ImageManager.GetImage(id.Value);
 
             GoToDetailView();
         }

@@ -59,13 +59,9 @@ namespace ZentaRa.ViewModel.Dialogs.BrushEditors
 
         internal void OnSelectImage()
         {
-            var p = ProjectService.CurrentProject;
+            var model = new Dialogs.SelectImageViewModel(ProjectService.CurrentProject, _sourceImage);
 
-            var model = new Dialogs.SelectImageViewModel(p, _sourceImage);
-
-            bool ret = DialogService.ShowDialog(model);
-
-            if (ret)
+            if (DialogService.ShowDialog(model))
             {
                 // A successful dialog with no selection clears both the image and the brush.
                 _sourceImage = model.SelectedItem as Model.PublisherImage;
@@ -131,9 +127,7 @@ namespace ZentaRa.ViewModel.Dialogs.BrushEditors
             get { return GetValue<bool>(ViewportIsAbsoluteProperty); }
             set
             {
-                bool set;
-                set = SetValue(ViewportIsAbsoluteProperty, value);
-                if (set && !_monitor.IsUpdating)
+                if (SetValue(ViewportIsAbsoluteProperty, value) && !_monitor.IsUpdating)
                 {
                     using (_monitor.Update())
                     {
@@ -162,9 +156,7 @@ namespace ZentaRa.ViewModel.Dialogs.BrushEditors
             get { return GetValue<bool>(ViewboxIsAbsoluteProperty); }
             set
             {
-                bool set;
-                set = SetValue(ViewboxIsAbsoluteProperty, value);
-                if (set && !_monitor.IsUpdating)
+                if (SetValue(ViewboxIsAbsoluteProperty, value) && !_monitor.IsUpdating)
                 {
                     using (_monitor.Update())
                     {
@@ -187,9 +179,7 @@ namespace ZentaRa.ViewModel.Dialogs.BrushEditors
             get { return GetValue<TileMode>(TileModeProperty); }
             set
             {
-                bool set;
-                set = SetValue(TileModeProperty, value);
-                if (set)
+                if (SetValue(TileModeProperty, value))
                 {
                     if (!_monitor.IsUpdating)
                     {
@@ -204,9 +194,7 @@ namespace ZentaRa.ViewModel.Dialogs.BrushEditors
             get { return GetValue<Stretch>(StretchProperty); }
             set
             {
-                bool set;
-                set = SetValue(StretchProperty, value);
-                if (set)
+                if (SetValue(StretchProperty, value))
                 {
                     if (!_monitor.IsUpdating)
                     {
@@ -221,9 +209,7 @@ namespace ZentaRa.ViewModel.Dialogs.BrushEditors
             get { return GetValue<Rect>(ViewboxRectProperty); }
             set
             {
-                bool set;
-                set = SetValue(ViewboxRectProperty, value);
-                if (set)
+                if (SetValue(ViewboxRectProperty, value))
                 {
                     if (!_monitor.IsUpdating)
                     {
@@ -238,9 +224,7 @@ namespace ZentaRa.ViewModel.Dialogs.BrushEditors
             get { return GetValue<Rect>(ViewportRectProperty); }
             set
             {
-                bool set;
-                set = SetValue(ViewportRectProperty, value);
-                if (set)
+                if (SetValue(ViewportRectProperty, value))
                 {
                     if (!_monitor.IsUpdating)
                     {
@@ -255,9 +239,7 @@ namespace ZentaRa.ViewModel.Dialogs.BrushEditors
             get { return GetValue<double>(OpacitProperty); }
             set
             {
-                bool set;
-                set = SetValue(OpacitProperty, value);
-                if (set)
+                if (SetValue(OpacitProperty, value))
                 {
                     if (!_monitor.IsUpdating)
                     {
@@ -275,8 +257,7 @@ namespace ZentaRa.ViewModel.Dialogs.BrushEditors
             get { return GetValue<ImageSource>(SourceImageProperty); }
             set
             {
-                var set = SetValue(SourceImageProperty, value);
-                if (set)
+                if (SetValue(SourceImageProperty, value))
                 {
                     if (value == null)
                     {
