@@ -149,8 +149,8 @@ namespace ZentaRa.Services
             else
             {
                 // Square images over the limit become exactly 150x150.
-                thumbWidth = 150;
-                thumbHeight = 150;
+                thumbWidth = (int)MaxThumbnailWidth;
+                thumbHeight = (int)MaxThumbnailHeight;
             }
         }
 

@@ -50,9 +50,9 @@ namespace ZentaRa.Services
             project.PublishPath = Path.Combine(project.RootPath, document.Root.GetOptionalAttribute(ProjectFileConstants.nPublishPath) ?? "Publish");
             // Sections, Images and Files are fixed folder names under the project root and cannot
             // be set from the file.
-            project.SectionsPath = Path.Combine(project.RootPath, "Sections");
-            project.ImagesPath = Path.Combine(project.RootPath, "Images");
-            project.FilesPath = Path.Combine(project.RootPath, "Files");
+            project.SectionsPath = Path.Combine(project.RootPath, SectionIOServiceBase.SectionRelativePath);
+            project.ImagesPath = Path.Combine(project.RootPath, ImageIOServiceBase.ImagesRelativePath);
+            project.FilesPath = Path.Combine(project.RootPath, EmbeddedFileIO.RelativePath);
 
             // An empty or non-absolute URL is dropped silently and leaves ProductUrl unset instead
             // of failing the read.
@@ -155,7 +155,7 @@ namespace ZentaRa.Services
                 return;
 
             // Same folder as project.ImagesPath, built again from RootPath.
-            var fullBasePath = Path.Combine(project.RootPath, "Images");
+            var fullBasePath = Path.Combine(project.RootPath, ImageIOServiceBase.ImagesRelativePath);
             var images = xElement.Elements(ProjectFileConstants.nImage).Select(imgElem => ReadImage(fullBasePath, imgElem));
 
             // Images with the same id are all added; nothing here drops duplicates.
@@ -182,7 +182,7 @@ namespace ZentaRa.Services
                 return;
 
             // Embedded files are resolved against RootPath\Files, whatever their declared source.
-            var fullBasePath = Path.Combine(project.RootPath, "Files");
+            var fullBasePath = Path.Combine(project.RootPath, EmbeddedFileIO.RelativePath);
             var files = xElement.Elements(ProjectFileConstants.nFile).Select(fileElem => ReadFile(fullBasePath, fileElem));
 
             files.Run(project.Files.Add);

@@ -125,7 +125,7 @@ namespace ZentaRa.Services
             if (_project != null && !CloseProject())
                 return;
 
-            projectFile = Path.ChangeExtension(projectFile, ".shproj");
+            projectFile = Path.ChangeExtension(projectFile, ProjectFileConstants.FileExtension);
             var projectFileName = Path.Combine(projectFolder, projectFile);
             var output = Path.ChangeExtension(Path.GetFileName(projectFile), ".shp");
             
@@ -138,9 +138,9 @@ namespace ZentaRa.Services
                 Name = title,
                 OutputFile = output,
                 ProjectGuid = Guid.NewGuid(),
-                SectionsPath = Path.Combine(projectFolder, "Sections"),
-                ImagesPath = Path.Combine(projectFolder, "Images"),
-                FilesPath = Path.Combine(projectFolder, "Files"),
+                SectionsPath = Path.Combine(projectFolder, SectionIOServiceBase.SectionRelativePath),
+                ImagesPath = Path.Combine(projectFolder, ImageIOServiceBase.ImagesRelativePath),
+                FilesPath = Path.Combine(projectFolder, EmbeddedFileIO.RelativePath),
                 PublishPath = Path.Combine(projectFolder, "Publish"),
             };
             AddLicense(project, license);

@@ -175,7 +175,7 @@ namespace ZentaRa.ViewModel
 
     private void OnOpenProject()
     {
-      string projectFileName = DialogService.ShowOpenFileDialog("Open Project", "Project Files (*.shproj)|*.shproj");
+      string projectFileName = DialogService.ShowOpenFileDialog("Open Project", ProjectFileConstants.ProjectFileFilter);
 
       if (projectFileName != null)
       {

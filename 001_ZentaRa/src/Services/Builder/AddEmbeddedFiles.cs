@@ -19,7 +19,7 @@ namespace ZentaRa.Services.Builder
         {
             // Each source path is resolved against the project root, so Source must be relative.
             buildState.Project.Files
-                .Select(file=> new PackageFile(Path.Combine(buildState.Project.RootPath, "Files", file.Source), Path.Combine("Files", file.Source)))
+                .Select(file=> new PackageFile(Path.Combine(buildState.Project.RootPath, EmbeddedFileIO.RelativePath, file.Source), Path.Combine("Files", file.Source)))
                 .Run(buildState.AddFile);
         }
 

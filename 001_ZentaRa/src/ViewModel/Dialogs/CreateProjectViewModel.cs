@@ -30,7 +30,7 @@ namespace ZentaRa.ViewModel.Dialogs
          BrowseForFolderCommand = new BasicCommand("BrowseForFile", OnBrowseForFolder);
          CreateProjectCommand = new BasicCommand("CreateProject", OnCreateProject, CanCreateProject);
          SetValue(TitleProperty, "MyProject");
-         SetValue(ProjectFileProperty, Path.ChangeExtension("MyProject", ".shproj"));
+         SetValue(ProjectFileProperty, Path.ChangeExtension("MyProject", Services.ProjectFileConstants.FileExtension));
          SetValue(ProjectFolderProperty, Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "MyProject"));
          SetValue(CreateFolderProperty, true);
       }
@@ -61,7 +61,7 @@ namespace ZentaRa.ViewModel.Dialogs
                   ProjectFolder = Path.Combine(GetFolderNameWithoutTitle(), GetPathSafeTitle());
                
                if (!_fileChanged)
-                  ProjectFile = Path.ChangeExtension(value, ".shproj");
+                  ProjectFile = Path.ChangeExtension(value, Services.ProjectFileConstants.FileExtension);
             }
          }
       }
@@ -180,7 +180,7 @@ namespace ZentaRa.ViewModel.Dialogs
 
       private bool AreThereAnyOtherProjectsInFolder()
       {
-         return FileSystem.AnyFilesExist(ProjectFolder, "*.shproj");
+         return FileSystem.AnyFilesExist(ProjectFolder, Services.ProjectFileConstants.FileExtensionPattern);
       }
 
       private bool FolderIsRooted()

@@ -88,9 +88,9 @@ namespace ZentaRa.ViewModel.Workspaces
         /// </summary>
         void Section_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == "IsDirty")
+            if (e.PropertyName == PublisherSection.IsDirtyProperty)
                 ShowStar = Section.IsDirty;
-            else if (e.PropertyName == TitleProperty)
+            else if (e.PropertyName == PublisherSection.TitleProperty)
                 Title = Section.Title;
         }
 

@@ -28,7 +28,7 @@ namespace ZentaRa.ViewModel.Workspaces
 		/// </summary>
 		protected override void HandleImportsSatisfied()
 		{
-			this.RecentProjects = this.RecentFilesService.GetRecentFiles("Projects");
+			this.RecentProjects = this.RecentFilesService.GetRecentFiles(ProjectService.RecentFileScope);
 		}
 
 		#region OpenProject
@@ -54,11 +54,11 @@ namespace ZentaRa.ViewModel.Workspaces
 		{
 			if (file.IsPinned)
 			{
-				this.RecentFilesService.UnpinFile("Projects", file.File);
+				this.RecentFilesService.UnpinFile(ProjectService.RecentFileScope, file.File);
 			}
 			else
 			{
-				this.RecentFilesService.PinFile("Projects", file.File);
+				this.RecentFilesService.PinFile(ProjectService.RecentFileScope, file.File);
 			}
 		}
 
