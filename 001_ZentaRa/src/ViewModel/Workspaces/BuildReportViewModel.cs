@@ -62,7 +62,11 @@ namespace ZentaRa.ViewModel.Workspaces
             PackageBuilder.BuildComplete += PackageBuilder_BuildComplete;
         }
 
-        public ICommand ActivateMessageCommand { get; private set; }        public ICommand StartBuildCommand { get; private set; }        public BuildState State
+        public ICommand ActivateMessageCommand { get; private set; }
+
+        public ICommand StartBuildCommand { get; private set; }
+
+        public BuildState State
         {
             get { return GetValue<BuildState>(StateProperty); }
             set
@@ -106,11 +110,15 @@ namespace ZentaRa.ViewModel.Workspaces
         {
             get { return GetValue<DispatchObservableCollection<BuildMessage>>(MessagesProperty); }
             set { SetValue(MessagesProperty, value); }
-        }        public ICollectionView FilteredMessages
+        }
+
+        public ICollectionView FilteredMessages
         {
             get { return GetValue<ICollectionView>(FilteredMessagesProperty); }
             set { SetValue(FilteredMessagesProperty, value); }
-        }        public bool ShowInfoMessages
+        }
+
+        public bool ShowInfoMessages
         {
             get { return GetValue<bool>(ShowInfoMessagesProperty); }
             set
@@ -122,7 +130,9 @@ namespace ZentaRa.ViewModel.Workspaces
                     Refresh();
                 }
             }
-        }        public bool ShowToDoMessages
+        }
+
+        public bool ShowToDoMessages
         {
             get { return GetValue<bool>(ShowToDoMessagesProperty); }
             set
@@ -132,7 +142,9 @@ namespace ZentaRa.ViewModel.Workspaces
                     Refresh();
                 }
             }
-        }        public bool ShowWarningMessages
+        }
+
+        public bool ShowWarningMessages
         {
             get { return GetValue<bool>(ShowWarningMessagesProperty); }
             set
@@ -142,7 +154,9 @@ namespace ZentaRa.ViewModel.Workspaces
                     Refresh();
                 }
             }
-        }        public bool ShowErrorMessages
+        }
+
+        public bool ShowErrorMessages
         {
             get { return GetValue<bool>(ShowErrorMessagesProperty); }
             set
