@@ -10,7 +10,6 @@ namespace ZentaRa.View.Dialogs.BrushEditors
 	{
 		public SolidColorView()
 		{
-			// The view has no code-behind logic; its XAML is an empty Grid.
 			this.InitializeComponent();
 		}
 	}

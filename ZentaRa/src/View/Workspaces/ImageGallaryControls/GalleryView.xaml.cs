@@ -9,10 +9,6 @@ namespace ZentaRa.View.Workspaces.ImageGallaryControls
 	/// </summary>
 	public partial class GalleryView : UserControl
 	{
-		/// <summary>
-		/// The XAML holds only an unbound ListBox named listBox; any items or bindings have to be
-		/// supplied from elsewhere.
-		/// </summary>
 		public GalleryView()
 		{
 			this.InitializeComponent();
